@@ -77,7 +77,7 @@ public static class LanguageFlags
         group.Children.Add(Fill("#FFFFFF", new Rect(0, 10, 60, 10)));
         group.Children.Add(Fill("#C8102E", new Rect(27, 0, 6, 30)));
         group.Children.Add(Fill("#C8102E", new Rect(0, 12, 60, 6)));
-        return new DrawingImage(group);
+        return new DrawingImage(group) { Viewbox = new Rect(0, 0, Width, Height) };
     }
 
     private static GeometryDrawing Fill(string color, Rect rect) => new()
