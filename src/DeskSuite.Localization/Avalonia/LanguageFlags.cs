@@ -73,10 +73,10 @@ public static class LanguageFlags
             Geometry = saltire,
             Pen = new Pen(crossBrush, 2, lineCap: PenLineCap.Flat),
         });
-        group.Children.Add(Fill("#FFFFFF", new Rect(25, 0, 10, 30)));
-        group.Children.Add(Fill("#FFFFFF", new Rect(0, 10, 60, 10)));
-        group.Children.Add(Fill("#C8102E", new Rect(27, 0, 6, 30)));
-        group.Children.Add(Fill("#C8102E", new Rect(0, 12, 60, 6)));
+        group.Children.Add(Fill("#FFFFFF", new Rect(25, 0, 10, Height)));
+        group.Children.Add(Fill("#FFFFFF", new Rect(0, 10, Width, 10)));
+        group.Children.Add(Fill("#C8102E", new Rect(27, 0, 6, Height)));
+        group.Children.Add(Fill("#C8102E", new Rect(0, 12, Width, 6)));
         return new DrawingImage(group) { Viewbox = new Rect(0, 0, Width, Height) };
     }
 
